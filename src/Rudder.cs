@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns the steering-wheel sprite to follow the car's front wheel, only in 2D mode.
+/// </summary>
+public class Rudder : MonoBehaviour {
+	
+	public	UI2DSprite  rudder;
+	public float smooth;
+	private FenneVelGame GS;
+
+
+	// Use this for initialization
+	void Start () {
+		GS = FenneVelGame.Instance;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	  if(GS.is2dMode == true)
+		{	
+		// The car whose active state is checked depends on isOneCarController; both branches read
+		// carController.
+		if(GS.isOneCarController)
+		{
+			if(GS.carDummy.activeSelf == true)
+			{
+			 // Doubled and negated: a 15° steer angle turns the sprite to -30° on z.
+			 rudder.transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0,0,-2*GS.carController.wheelData[0].steerAngle),Time.deltaTime * smooth);
+			}
+		}else
+		{
+			if(GS.player.activeSelf == true)
+			{
+				rudder.transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0,0,-2*GS.carController.wheelData[0].steerAngle),Time.deltaTime * smooth);
+			}
+		}
+		}
+	}
+}
