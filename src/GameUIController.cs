@@ -17,7 +17,7 @@ public class GameUIController : MonoBehaviour {
 	public Transform speedometerSprite;
 	
 	private Vector3 speedometerRotation;
-	public Vector2 speedometerAngles = new Vector2(-132.0f, 132.0f);
+	public Vector2 speedometerAngles = new Vector2(132.0f, -132.0f);
 	
 	/// <summary>
 	/// Half-width of the speed band shown as P. Speeds below -nStep show R.
@@ -35,7 +35,12 @@ public class GameUIController : MonoBehaviour {
 	}
 	
 	void Start () {
-	
+		// Applies the choice made in the menu's ControlsChooser.
+		if (GameSettings.Instance.controlsType == ControlsType.Accelerometer) {
+			SelectAcceleration();
+		} else {
+			SelectSimpleControls();
+		}
 	}
 	
 	void Update () {
