@@ -172,15 +172,10 @@ namespace UnityEngine
                 awoken = true;
                 Send("Awake");
             }
-            if (active && isEnabled != live)
+            if (live != (active && isEnabled))
             {
                 live = !live;
                 Send(live ? "OnEnable" : "OnDisable");
-            }
-            else if (!active && live)
-            {
-                live = false;
-                Send("OnDisable");
             }
         }
 

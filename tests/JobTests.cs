@@ -35,6 +35,12 @@ public class JobTests
         Engine.Frame(1 / 60f);
     }
 
+    static void Open(string level)
+    {
+        Level(level);
+        Get<FenneVelSelect>("Select").Load();
+    }
+
     /// <summary>
     /// Opens the first car and starts the engine, as the player's taps do, and waits out the clip.
     /// </summary>
@@ -95,8 +101,7 @@ public class JobTests
     [Fact]
     public void EngineStartPlaysTheClipAndStartsTheRunAfterItsLength()
     {
-        Level("Collect");
-        Get<FenneVelSelect>("Select").Load();
+        Open("Collect");
         Assert.Equal(new[] { "sound: StartEngine" }, Printed(FenneVelGame.Instance.Engine));
         Assert.Equal("LeverOn", Get<UI2DSprite>("Lever").sprite2D.name);
         Scenes.Wait(0.9f);
@@ -227,8 +232,7 @@ public class JobTests
     [Fact]
     public void PickupsBobRotateOrFaceTheCameraWhileTheGameRuns()
     {
-        Level("Distance");
-        Get<FenneVelSelect>("Select").Load();
+        Open("Distance");
         var coin = Find("Coin").transform;
         Scenes.Wait(0.5f);
         Assert.Equal(1.3f, coin.position.y);
@@ -274,8 +278,7 @@ public class JobTests
     [Fact]
     public void TouchButtonsShareAndPairTheirAxisDriveTheCarAndRemoveIt()
     {
-        Level("Distance");
-        Get<FenneVelSelect>("Select").Load();
+        Open("Distance");
         Engine.Frame(1 / 60f);
         Func<float> vertical = () => CrossPlatformInputManager.VirtualAxisReference("Vertical").GetValue;
         Press("Gas", 2);
@@ -312,8 +315,7 @@ public class JobTests
     [Fact]
     public void TrafficSpawnsOneBotPerDelayUpToTheRouteLimit()
     {
-        Level("Distance");
-        Get<FenneVelSelect>("Select").Load();
+        Open("Distance");
         Engine.Frame(1 / 60f);
         var route = Get<WaypointRoute>("Route");
         var bot = Assert.Single(route.itemList);
@@ -435,8 +437,7 @@ public class JobTests
     [Fact]
     public void ScoreTextDriftsUpFadesAndDestroysItself()
     {
-        Level("Distance");
-        Get<FenneVelSelect>("Select").Load();
+        Open("Distance");
         var text = (GameObject)UnityEngine.Object.Instantiate(Find("ScoreText"), new Vector3(), Quaternion.identity);
         Engine.Frame(0.5f);
         Engine.Frame(0.5f);
