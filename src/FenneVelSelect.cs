@@ -41,8 +41,8 @@ public class FenneVelSelect : MonoBehaviour {
 			levelIndex--;
 		}
 
-		items[levelIndex].SetActive(true);
 		items[prevIndex].SetActive(false);
+		items[levelIndex].SetActive(true);
 	}
 	
 	public void SwitchRight() {
@@ -57,8 +57,8 @@ public class FenneVelSelect : MonoBehaviour {
 		}
 
 
-		items[levelIndex].SetActive(true);
 		items[prevIndex].SetActive(false);
+		items[levelIndex].SetActive(true);
 	}
 	
 	public void ShowSelect() {
