@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class PickUpItem : MonoBehaviour {
 	
-	FenneVelGame GS;
+	FenneVelGame game;
 	public PickUpItemsSpawn ItemSpawn;
 	public string tagForFuel;
 	public string tagForPickUpItems;
@@ -18,12 +18,12 @@ public class PickUpItem : MonoBehaviour {
 	
 	void Start()
 	{
-		GS = FenneVelGame.Instance;
+		game = FenneVelGame.Instance;
 	}
 	
 	void Update()
 	{
-		if(GS.isStart)
+		if(game.isStart)
 			AnimationSprite2d();	
 	}
 	
@@ -65,16 +65,16 @@ public class PickUpItem : MonoBehaviour {
 			// The fuel tag is checked first, so it wins if both tag fields hold the same string.
 			if(this.gameObject.tag == tagForFuel )
 			{
-				GS.IncraseFuel();	
+				game.IncraseFuel();	
 			}else 
 			if(this.gameObject.tag == tagForPickUpItems )
 			{
-				GS.IncraseCountPickUpItems();	
+				game.IncraseCountPickUpItems();	
 			}
 			
 			
 			// Sound and respawn timer apply even when the item's tag matches neither field.
-			FenneVelAudioPlayer.Instance.PlaySound(GS.pickUpItemSound);
+			FenneVelAudioPlayer.Instance.PlaySound(game.pickUpItemSound);
 			ItemSpawn.SetTimer();
 			this.gameObject.SetActive(false);
 		}

@@ -7,32 +7,32 @@ public class Rudder : MonoBehaviour {
 	
 	public	UI2DSprite  rudder;
 	public float smooth;
-	private FenneVelGame GS;
+	private FenneVelGame game;
 
 
 	// Use this for initialization
 	void Start () {
-		GS = FenneVelGame.Instance;
+		game = FenneVelGame.Instance;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-	  if(GS.is2dMode == true)
+	  if(game.is2dMode == true)
 		{	
 		// The car whose active state is checked depends on isOneCarController; both branches read
 		// carController.
-		if(GS.isOneCarController)
+		if(game.isOneCarController)
 		{
-			if(GS.carDummy.activeSelf == true)
+			if(game.carDummy.activeSelf == true)
 			{
 			 // Doubled and negated: a 15° steer angle turns the sprite to -30° on z.
-			 rudder.transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0,0,-2*GS.carController.wheelData[0].steerAngle),Time.deltaTime * smooth);
+			 rudder.transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0,0,-2*game.carController.wheelData[0].steerAngle),Time.deltaTime * smooth);
 			}
 		}else
 		{
-			if(GS.player.activeSelf == true)
+			if(game.player.activeSelf == true)
 			{
-				rudder.transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0,0,-2*GS.carController.wheelData[0].steerAngle),Time.deltaTime * smooth);
+				rudder.transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0,0,-2*game.carController.wheelData[0].steerAngle),Time.deltaTime * smooth);
 			}
 		}
 		}

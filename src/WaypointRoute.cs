@@ -17,7 +17,7 @@ public class WaypointRoute : MonoBehaviour {
 	private bool startTimer;
 	private float currentTimer;
 	private WaypointCircuit currentCircuit;
-	FenneVelGame gs;
+	FenneVelGame game;
 	
 	void Awake() {
 		Instance = this;
@@ -26,7 +26,7 @@ public class WaypointRoute : MonoBehaviour {
 	}
 	
 	void Start () {
-		gs = FenneVelGame.Instance;
+		game = FenneVelGame.Instance;
 	}
 	
 	void Update () {
@@ -58,7 +58,7 @@ public class WaypointRoute : MonoBehaviour {
 		// The int overload of Random.Range excludes the maximum, so every spawn point can be
 		// picked. An empty array throws.
 		Transform spawnPoint = spawnPoints[Random.Range(0, spawnPoints.Length)];
-		GameObject itemModel = Instantiate(gs.GetRandomBotPrefab(), spawnPoint.position, spawnPoint.rotation) as GameObject;
+		GameObject itemModel = Instantiate(game.GetRandomBotPrefab(), spawnPoint.position, spawnPoint.rotation) as GameObject;
 		// The tracker is given a circuit only when one sits on this object; the bot prefab then
 		// needs a WaypointProgressTracker.
 		if (currentCircuit) {
