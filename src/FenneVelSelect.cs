@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Level picker that shows one entry of items at a time and opens the chosen level.
+/// Car picker that shows one car icon of items at a time and opens the chosen car.
 /// </summary>
 public class FenneVelSelect : MonoBehaviour {
 	
@@ -9,7 +9,7 @@ public class FenneVelSelect : MonoBehaviour {
 	public GameObject selectContainer;
 	public GameObject gameContainer;
 	public GameObject[] items;
-	private int levelIndex;
+	private int carIndex;
 	private int maxIndex;
 	private int prevIndex;
 
@@ -19,7 +19,7 @@ public class FenneVelSelect : MonoBehaviour {
 		
 		// Indexes wrap between 0 and maxIndex; an empty items array throws on the next line.
 		maxIndex = items.Length - 1;
-		// Only the first entry is switched on here, matching levelIndex starting at 0.
+		// Only the first icon is switched on here, matching carIndex starting at 0.
 		items[0].SetActive(true);
 	}
 	
@@ -32,33 +32,33 @@ public class FenneVelSelect : MonoBehaviour {
 	}
 
 	public void SwitchLeft() {
-		prevIndex = levelIndex;
+		prevIndex = carIndex;
 		
 		// Wraps around: stepping left from 0 lands on the last item.
-		if (levelIndex == 0) {
-			levelIndex = maxIndex;
+		if (carIndex == 0) {
+			carIndex = maxIndex;
 		}else{
-			levelIndex--;
+			carIndex--;
 		}
 
 		items[prevIndex].SetActive(false);
-		items[levelIndex].SetActive(true);
+		items[carIndex].SetActive(true);
 	}
 	
 	public void SwitchRight() {
-		prevIndex = levelIndex;
-		items[levelIndex].SetActive(false);
+		prevIndex = carIndex;
+		items[carIndex].SetActive(false);
 		
 		// Wraps around: stepping right from the last item lands on 0.
-		if (levelIndex == maxIndex) {
-			levelIndex = 0;
+		if (carIndex == maxIndex) {
+			carIndex = 0;
 		}else{
-			levelIndex++;
+			carIndex++;
 		}
 
 
 		items[prevIndex].SetActive(false);
-		items[levelIndex].SetActive(true);
+		items[carIndex].SetActive(true);
 	}
 	
 	public void ShowSelect() {
@@ -72,8 +72,8 @@ public class FenneVelSelect : MonoBehaviour {
 	}
 	
 	public void Load() {
-		// The level is opened with the index shown before the selection panel is hidden.
-		FenneVelGame.Instance.Open(levelIndex);
+		// The car is opened with the index shown before the selection panel is hidden.
+		FenneVelGame.Instance.Open(carIndex);
 		CloseSelect();
 	}
 	
