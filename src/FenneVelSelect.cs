@@ -47,7 +47,6 @@ public class FenneVelSelect : MonoBehaviour {
 	
 	public void SwitchRight() {
 		prevIndex = carIndex;
-		items[carIndex].SetActive(false);
 		
 		// Wraps around: stepping right from the last item lands on 0.
 		if (carIndex == maxIndex) {
