@@ -49,17 +49,17 @@ public class GameUIController : MonoBehaviour {
 	public void UpdateGearLabel (int gearValue, float speedValue)
 	{
 		// Gears are zero-based, so gear 0 shows as "1".
-		string m_newText = (gearValue + 1).ToString ();
+		string newText = (gearValue + 1).ToString ();
 		
 		// With nStep 0.5: speed -0.6 shows R and speed 0.2 shows P. At exactly ±0.5 the gear
 		// number is shown, because both bounds are strict.
 		if (speedValue < -nStep) {
-			m_newText = "R";
+			newText = "R";
 		} else if (speedValue < nStep && speedValue > -nStep) {
-			m_newText = "P";
+			newText = "P";
 		}
 		
-		gearLabel.text = m_newText;
+		gearLabel.text = newText;
 		
 	}
 	
