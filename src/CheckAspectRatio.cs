@@ -9,7 +9,7 @@ public class CheckAspectRatio : MonoBehaviour {
 	void Start () {
 		// 1920x1080 gives 1.78 and picks the HD camera; 1024x768 gives 1.33 and picks the tablet
 		// one. Exactly 1.6, for example 1600x1000, counts as HD.
-		aspectRatio = (float)Screen.width/ (float)Screen.height;
+		aspectRatio = (float)Screen.width/ Screen.height;
 		if (aspectRatio >= 1.6) {
 			CameraHD.SetActive(true);
 			CameraTablet.SetActive(false);

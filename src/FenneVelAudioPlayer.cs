@@ -43,10 +43,9 @@ public class FenneVelAudioPlayer : MonoBehaviour
 
         if (_sounds.Length > 0)
         {
-            foreach (UnityEngine.Object sound in _sounds)
+            foreach (AudioClip sound in _sounds)
             {
-                AudioClip s = (AudioClip)sound;
-                sounds.Add(s.name, s);
+                sounds.Add(sound.name, sound);
             }
         }
         else
